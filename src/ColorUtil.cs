@@ -108,7 +108,7 @@ public static class ColorUtil
     /// </summary>
     /// <param name="image">수정할 image</param>
     /// <param name="alpha">알파</param>
-    public static void SetAlpha(Image image, float alpha)
+    public static void SetAlpha(this Image image, float alpha)
     {
         image.color = new Color(image.color.r, image.color.g, image.color.b, alpha);
     }

@@ -40,7 +40,7 @@ public abstract class Fade : MonoBehaviour
         FadeOut(m_CurrentFade, m_CurrentDuration);
     }
 
-    public static void FadeIn(string FadeName, float durtaion)
+    public static void FadeIn(string FadeName, float durtaion = 1.0f)
     {
         m_CurrentDuration = durtaion;
         m_CurrentFade = FadeName;
@@ -58,7 +58,7 @@ public abstract class Fade : MonoBehaviour
         m_CurrentFadeObj.StartCoroutine(nameof(UpdateFade));
     }
 
-    public static void FadeOut(string FadeName, float durtaion)
+    public static void FadeOut(string FadeName, float durtaion = 1.0f)
     {
         m_CurrentDuration = durtaion;
         m_CurrentFade = FadeName;

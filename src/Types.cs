@@ -14,13 +14,6 @@ public enum GSType
     String
 }
 
-public enum WayPointType
-{
-    Clamp,
-    Repeat,
-    Mirror
-}
-
 
 /// <summary>
 /// Serializable so arrays such as CommonSetting.m_DropItem can be edited in the inspector.
