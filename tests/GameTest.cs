@@ -24,3 +24,28 @@ public abstract class GameTest : IDisposable
         Directory.Delete(m_SaveDir, true);
     }
 }
+
+// Tests that play GameScene as the start builds it.
+public abstract class SceneTest : GameTest
+{
+    protected SceneTest()
+    {
+        UnityEngine.Debug.Quiet = true;
+        App.Scenes.Register();
+    }
+
+    // Loads GameScene and lets the black fade finish, as after the start screen.
+    protected void StartGame(float wait = 1.5f)
+    {
+        Host.LoadScene("GameScene");
+        Host.Wait(wait);
+    }
+
+    protected static void Tap(string name) => Assert.True(App.Program.Tap(name), "no active " + name);
+
+    protected static T Find<T>(string name) where T : Component => Host.FindByName(name, true).GetComponent<T>();
+
+    protected static string TextOf(string name) => Find<TMPro.TMP_Text>(name).text;
+
+    protected static bool Active(string name) => Host.FindByName(name, true).activeInHierarchy;
+}

@@ -89,7 +89,7 @@ namespace UnityEngine
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { }
-        public GameObject(string name, params Type[] components) : this(name, false)
+        public GameObject(string name, params Type[] components) : this(name, components.Contains(typeof(RectTransform)))
         {
             foreach (var t in components) AddComponent(t);
         }
