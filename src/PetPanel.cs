@@ -218,7 +218,7 @@ public class PetPanel : FSM
 
     public void OnButtonClick(int i)
     {
-        int lv = GameState.GetInt(m_Data[i].name);
+        int lv = GameState.GetInt(m_Data[i].name, -1);
 
         if(lv == -1)
         {
