@@ -100,12 +100,12 @@ public class Bullet : MonoBehaviour
         dir.z = 0;
 
         Bounds bounds = GetBounds();
+        // The cast starts at the bounds as they were at prevPos and moves along dir to the current position.
+        bounds.center -= dir;
 
         switch (m_ColType)
         {
             case ColType.Box:
-                // The cast starts at the current bounds and moves along dir, so the area covered
-                // runs from the current position forward by the step length.
                 m_Hits = Physics2D.BoxCastAll(bounds.center, bounds.size, m_Tf.eulerAngles.z, dir.normalized, dir.magnitude, m_TargetLayer);
                 break;
 
