@@ -106,6 +106,7 @@ public class RewardTests : SceneTest
         try
         {
             GameState.SetFloat("GoldMult", 1.5f);
+            ZFactory<GameObject>.Get("BPotion").GetComponent<RandomBounce>().m_RandRange = 0;   // straight up, clear of the HUD
             GameObject front = EnemyMgr.GetInst().GetNearEnemy();
             front.GetComponent<Enemy>().m_DiaDrop = false;
             front.GetComponent<Hp>().SetHp(1, 120);

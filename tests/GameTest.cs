@@ -15,6 +15,7 @@ public abstract class GameTest : IDisposable
         Directory.CreateDirectory(m_SaveDir);
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", m_SaveDir);
         Host.Reset();
+        UnityEngine.Random.InitState(1);
         GameState.Load();
     }
 

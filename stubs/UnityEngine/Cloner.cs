@@ -87,7 +87,7 @@ namespace UnityEngine
 
         static bool IsSerialized(FieldInfo f)
         {
-            if (f.IsNotSerialized || f.IsInitOnly && !f.DeclaringType.IsValueType) return false;
+            if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly && !f.DeclaringType.IsValueType) return false;
             if (f.DeclaringType.Assembly == typeof(Object).Assembly) return true;
             return (f.IsPublic || f.IsDefined(typeof(SerializeField))) && IsSerializableType(f.FieldType);
         }

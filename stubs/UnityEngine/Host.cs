@@ -47,7 +47,6 @@ namespace UnityEngine
         }
 
         public static void RegisterScene(string name, Action build) { m_Scenes[name] = build; }
-        public static bool HasScene(string name) => m_Scenes.ContainsKey(name);
 
         // Builds objects as a scene holds them: nothing is awoken until the build returns.
         public static void Build(Action build)
@@ -371,8 +370,6 @@ namespace UnityEngine
             try { return m.Invoke(mb, call); }
             catch (TargetInvocationException e) { Report(e.InnerException); return null; }
         }
-
-        internal static void SendMessage(MonoBehaviour mb, string name, object[] args) => Send(mb, name, args);
 
         internal static void Report(Exception e)
         {

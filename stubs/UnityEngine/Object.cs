@@ -16,7 +16,6 @@ namespace UnityEngine
         [NonSerialized] string m_Name = string.Empty;
 
         public virtual string name { get { return m_Name; } set { m_Name = value; } }
-        public int GetInstanceID() => m_Id;
         public override string ToString() => name + " (" + GetType().Name + ")";
 
         static bool IsNull(Object o) => ReferenceEquals(o, null) || o.m_Destroyed;
@@ -31,24 +30,8 @@ namespace UnityEngine
         public override bool Equals(object o) => ReferenceEquals(this, o) || (o == null && m_Destroyed);
         public override int GetHashCode() => m_Id;
 
-        public static Object Instantiate(Object original) => Cloner.Clone(original, null);
         public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            T copy = (T)Cloner.Clone(original, null);
-            Transform tf = copy is GameObject go ? go.transform : (copy as Component)?.transform;
-            if (tf != null) tf.SetPositionAndRotation(position, rotation);
-            return copy;
-        }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            T copy = (T)Cloner.Clone(original, parent);
-            Transform tf = copy is GameObject go ? go.transform : (copy as Component)?.transform;
-            if (tf != null) tf.SetPositionAndRotation(position, rotation);
-            return copy;
-        }
-
         public static void Destroy(Object obj) { Destroy(obj, 0); }
         public static void Destroy(Object obj, float t)
         {
@@ -72,9 +55,6 @@ namespace UnityEngine
         public static Object[] FindObjectsOfType(Type type) => Host.LiveObjects(type, false).ToArray();
     }
 
-    public enum HideFlags { None = 0, HideAndDontSave = 61 }
-
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
     public sealed class GameObject : Object
     {
@@ -140,12 +120,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_Transform.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => m_Transform.GetComponentInParent<T>();
 
-        public void SendMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (var c in m_Components.ToArray())
-                if (c is MonoBehaviour mb) Host.SendMessage(mb, method, value == null ? new object[0] : new[] { value });
-        }
-
         public static GameObject Find(string name)
         {
             foreach (var o in Host.LiveObjects(typeof(GameObject), false))
@@ -177,7 +151,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => m_GameObject.GetComponentInParent<T>();
-        public void SendMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => m_GameObject.SendMessage(method, value, options);
     }
 
     public class Behaviour : Component
@@ -222,10 +195,6 @@ namespace UnityEngine
         public WaitForSecondsRealtime(float seconds) { m_Seconds = seconds; }
     }
 
-    public class WaitForEndOfFrame : YieldInstruction { }
-
-    public class WaitForFixedUpdate : YieldInstruction { }
-
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
@@ -255,7 +224,6 @@ namespace UnityEngine
         [NonSerialized] internal bool m_OnEnabled;
         [NonSerialized] internal List<Coroutine> m_Coroutines = new List<Coroutine>();
 
-        public bool useGUILayout { get; set; }
 
         public Coroutine StartCoroutine(IEnumerator routine) => Host.StartCoroutine(this, routine, null);
         public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
@@ -276,7 +244,6 @@ namespace UnityEngine
         public void StopAllCoroutines() { foreach (var c in m_Coroutines.ToArray()) Host.StopCoroutine(c); }
 
         public void Invoke(string methodName, float time) => StartCoroutine(Host.InvokeLater(this, methodName, time));
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class ScriptableObject : Object

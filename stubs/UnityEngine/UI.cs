@@ -32,7 +32,6 @@ namespace UnityEngine.Events
             m_PersistentCalls.Add(new PersistentCall { m_Target = (Object)call.Target, m_MethodName = call.Method.Name });
         }
         public void RemoveAllListeners() { m_Listeners.Clear(); }
-        public int GetPersistentEventCount() => m_PersistentCalls.Count;
 
         protected void InvokeAll(params object[] args)
         {
@@ -84,7 +83,6 @@ namespace UnityEngine.EventSystems
     {
         public Vector2 position;
         public Vector2 delta;
-        public int pointerId;
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
     }
 
@@ -94,7 +92,6 @@ namespace UnityEngine.EventSystems
         public float distance;
         public int depth;
         public Vector2 screenPosition;
-        public bool isValid => gameObject != null;
     }
 
     public class EventSystem : MonoBehaviour
@@ -127,7 +124,6 @@ namespace UnityEngine
         public Camera worldCamera;
         public float planeDistance = 10;
         public int sortingOrder;
-        public float scaleFactor = 1;
 
         internal void Layout()
         {
@@ -162,7 +158,6 @@ namespace UnityEngine.UI
         public bool raycastTarget = true;
         public virtual Color color { get { return m_Color; } set { m_Color = value; } }
         public Material materialForRendering => material ?? (material = new Material((Shader)null));
-        public Material defaultMaterial => materialForRendering;
         public Canvas canvas => transform.GetComponentInParent<Canvas>();
         public RectTransform rectTransform => transform as RectTransform;
 
@@ -179,8 +174,6 @@ namespace UnityEngine.UI
             Vector3 b = cam != null ? cam.WorldToScreenPoint(corners[2]) : corners[2];
             return new Rect(Mathf.Min(a.x, b.x), Mathf.Min(a.y, b.y), Mathf.Abs(b.x - a.x), Mathf.Abs(b.y - a.y));
         }
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { var c = color; c.a = alpha; color = c; }
-        public void SetAllDirty() { }
     }
 
     public abstract class MaskableGraphic : Graphic { }
@@ -188,22 +181,10 @@ namespace UnityEngine.UI
     public class Image : MaskableGraphic
     {
         public enum Type { Simple, Sliced, Tiled, Filled }
-        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
         public Sprite sprite;
         public Type type;
-        public FillMethod fillMethod;
-        public bool preserveAspect;
         [SerializeField] float m_FillAmount = 1;
         public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
-        public void SetNativeSize()
-        {
-            if (sprite != null) rectTransform.sizeDelta = sprite.rect.size;
-        }
-    }
-
-    public class RawImage : MaskableGraphic
-    {
-        public Texture texture;
     }
 
     public class Text : MaskableGraphic
@@ -215,10 +196,7 @@ namespace UnityEngine.UI
     public class Outline : MonoBehaviour
     {
         public Color effectColor = Color.black;
-        public Vector2 effectDistance = new Vector2(1, -1);
     }
-
-    public class Shadow : Outline { }
 
     // Gives the active, enabled raycast-target graphics of its canvas under a screen point, topmost first.
     public class GraphicRaycaster : Behaviour
@@ -269,7 +247,6 @@ namespace UnityEngine.UI
                 onValueChanged.Invoke(value);
             }
         }
-        public void SetIsOnWithoutNotify(bool value) { m_IsOn = value; }
         internal override void Click() { isOn = !isOn; }
     }
 
@@ -292,8 +269,6 @@ namespace UnityEngine.UI
                 onValueChanged.Invoke(v);
             }
         }
-        public float normalizedValue { get { return Mathf.InverseLerp(minValue, maxValue, m_Value); } set { this.value = Mathf.Lerp(minValue, maxValue, value); } }
-        public void SetValueWithoutNotify(float v) { m_Value = Mathf.Clamp(v, minValue, maxValue); }
     }
 
     public class ScrollRect : UIBehaviour
@@ -319,7 +294,6 @@ namespace UnityEngine.UI
                 content.anchoredPosition = p;
             }
         }
-        public Vector2 normalizedPosition { get { return new Vector2(horizontalNormalizedPosition, 0); } set { horizontalNormalizedPosition = value.x; } }
     }
 
     public class LayoutGroup : UIBehaviour
@@ -364,8 +338,6 @@ namespace UnityEngine.UI
         }
         internal override void EngineUpdate() { SetLayout(); }
     }
-
-    public class CanvasScaler : MonoBehaviour { }
 }
 
 namespace TMPro
@@ -373,16 +345,12 @@ namespace TMPro
     using UnityEngine;
     using UnityEngine.UI;
 
-    public enum TextAlignmentOptions { Center, Left, Right }
-
     public class TMP_Text : MaskableGraphic
     {
         [SerializeField] string m_Text = string.Empty;
         public float fontSize = 36;
-        public TextAlignmentOptions alignment;
         public virtual string text { get { return m_Text; } set { m_Text = value ?? string.Empty; } }
         public float alpha { get { return color.a; } set { var c = color; c.a = value; color = c; } }
-        public void SetText(string t) { text = t; }
     }
 
     public class TextMeshProUGUI : TMP_Text { }

@@ -22,10 +22,8 @@ namespace UnityEngine
         Color[] m_Pixels;
         public Texture2D(int width, int height) { this.width = width; this.height = height; m_Pixels = new Color[width * height]; }
         public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
-        public void SetPixel(int x, int y, Color c) { m_Pixels[y * width + x] = c; }
         public Color GetPixel(int x, int y) => m_Pixels[y * width + x];
         public void SetPixels(Color[] colors) { m_Pixels = (Color[])colors.Clone(); }
-        public Color[] GetPixels() => (Color[])m_Pixels.Clone();
         public void Apply() { }
     }
 
@@ -73,15 +71,12 @@ namespace UnityEngine
         public void SetFloat(string name, float value) { m_Floats[name] = value; }
         public float GetFloat(string name) => m_Floats.TryGetValue(name, out float v) ? v : 0;
         public void SetColor(string name, Color value) { m_Colors[name] = value; }
-        public Color GetColor(string name) => m_Colors.TryGetValue(name, out Color v) ? v : Color.white;
-        public bool HasProperty(string name) => m_Floats.ContainsKey(name) || m_Colors.ContainsKey(name);
     }
 
     public class Renderer : Component
     {
         public bool enabled = true;
         public int sortingOrder;
-        public string sortingLayerName = "Default";
         public Material sharedMaterial = new Material((Shader)null);
         public Material material { get { return sharedMaterial; } set { sharedMaterial = value; } }
         public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
@@ -126,20 +121,13 @@ namespace UnityEngine
         }
     }
 
-    public class MeshRenderer : Renderer { }
-
     public class Camera : Behaviour
     {
         public bool orthographic = true;
         public float orthographicSize = 5;
         public float fieldOfView = 60;
         public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000;
-        public Color backgroundColor = Color.black;
-        public int cullingMask = -1;
         public float aspect => (float)Screen.width / Screen.height;
-        public int pixelWidth => Screen.width;
-        public int pixelHeight => Screen.height;
         public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
 
         public Vector3 WorldToViewportPoint(Vector3 p)
@@ -169,14 +157,6 @@ namespace UnityEngine
         }
         public Vector3 ScreenToWorldPoint(Vector3 s) => ViewportToWorldPoint(ScreenToViewportPoint(s));
         public Vector3 ScreenToViewportPoint(Vector3 s) => new Vector3(s.x / Screen.width, s.y / Screen.height, s.z);
-        public Vector3 ViewportToScreenPoint(Vector3 v) => new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
-        public Ray ScreenPointToRay(Vector3 s)
-        {
-            Vector3 v = ScreenToViewportPoint(s);
-            Vector3 near = ViewportToWorldPoint(new Vector3(v.x, v.y, nearClipPlane));
-            Vector3 far = ViewportToWorldPoint(new Vector3(v.x, v.y, nearClipPlane + 1));
-            return new Ray(orthographic ? near : transform.position, orthographic ? far - near : near - transform.position);
-        }
     }
 
     public class AnimationClip : Object
@@ -194,7 +174,7 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool loop, mute, playOnAwake = true;
+        public bool loop, mute;
         public float volume = 1, pitch = 1;
         [NonSerialized] bool m_Playing;
         [NonSerialized] float m_EndTime;
@@ -215,7 +195,6 @@ namespace UnityEngine
         public float normalizedTime;
         public float length;
         internal string m_Name;
-        public bool IsName(string name) => m_Name == name;
     }
 
     // Plays named states; each lasts its length (1 s unless the host sets one) at speed.
@@ -230,22 +209,17 @@ namespace UnityEngine
             m_State = state;
             m_Time = normalizedTime * Length();
         }
-        public void SetStateLength(string state, float seconds) { m_StateLength[state] = seconds; }
         float Length() => m_StateLength.TryGetValue(m_State, out float l) ? l : 1f;
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) =>
             new AnimatorStateInfo { normalizedTime = m_Time / Length(), length = Length(), m_Name = m_State };
         internal override void EngineUpdate() { m_Time += Time.deltaTime * speed; }
-        public void SetTrigger(string name) { }
-        public void SetBool(string name, bool value) { }
         public void SetFloat(string name, float value) { }
     }
 
     public class Collider2D : Behaviour
     {
-        public bool isTrigger;
         public Vector2 offset;
         public virtual Bounds bounds => new Bounds(transform.position + (Vector3)offset, Vector3.zero);
-        public bool OverlapPoint(Vector2 p) { Bounds b = bounds; return p.x >= b.min.x && p.x <= b.max.x && p.y >= b.min.y && p.y <= b.max.y; }
     }
 
     public class BoxCollider2D : Collider2D
@@ -259,26 +233,6 @@ namespace UnityEngine
                 return new Bounds(transform.TransformPoint(offset), new Vector3(Mathf.Abs(size.x * s.x), Mathf.Abs(size.y * s.y), 0));
             }
         }
-    }
-
-    public class CircleCollider2D : Collider2D
-    {
-        public float radius = 0.5f;
-        public override Bounds bounds
-        {
-            get
-            {
-                float r = radius * Mathf.Max(Mathf.Abs(transform.lossyScale.x), Mathf.Abs(transform.lossyScale.y));
-                return new Bounds(transform.TransformPoint(offset), new Vector3(r * 2, r * 2, 0));
-            }
-        }
-    }
-
-    public class Rigidbody2D : Component
-    {
-        public Vector2 velocity;
-        public float gravityScale = 1;
-        public bool isKinematic;
     }
 
     public struct RaycastHit2D
@@ -351,16 +305,11 @@ namespace UnityEngine.AI
         public float speed = 3.5f;
         public float stoppingDistance;
         public bool isStopped;
-        public bool updateRotation = true;
         [NonSerialized] Vector3 m_Destination;
         [NonSerialized] bool m_HasPath;
         public Vector3 velocity { get; private set; }
         public Vector3 destination { get { return m_Destination; } set { SetDestination(value); } }
-        public bool hasPath => m_HasPath;
-        public bool pathPending => false;
-        public float remainingDistance => m_HasPath ? Vector3.Distance(transform.position, m_Destination) : 0;
         public bool SetDestination(Vector3 target) { m_Destination = target; m_HasPath = true; return true; }
-        public void ResetPath() { m_HasPath = false; velocity = Vector3.zero; }
         internal override void EngineUpdate()
         {
             if (!m_HasPath || isStopped) { velocity = Vector3.zero; return; }
