@@ -29,7 +29,7 @@ namespace App
             system.AddComponent<GameScene>().m_Bgm = Kit.Clip("Bgm");
             Kit.Go("AdMob").AddComponent<AdMob>().m_RewardAdId = "reward";
 
-            Player player = BuildPlayer();
+            BuildPlayer();
             BuildEnemies(prefabs);
             BuildBackground();
 
@@ -97,7 +97,7 @@ namespace App
             sound.m_Objects = Kit.Clips.Values.ToArray();
         }
 
-        static Player BuildPlayer()
+        static void BuildPlayer()
         {
             GameObject go = Kit.Go("Player", null, -2, -2.5f);
             go.tag = "Player";
@@ -186,7 +186,6 @@ namespace App
                 m_BuffName = "Buff_" + key,
                 m_Data = Resources.Load<PotionData>(key),
             }).ToArray();
-            return player;
         }
 
         static void BuildEnemies(GameObject[] prefabs)

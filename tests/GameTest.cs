@@ -48,5 +48,8 @@ public abstract class SceneTest : GameTest
 
     protected static string TextOf(string name) => Find<TMPro.TMP_Text>(name).text;
 
+    // The text of a child of a grid row, such as Row("ChurchNode0", "NowLv").
+    protected static string Row(string row, string child) => Host.FindByName(row).transform.Find(child).GetComponent<TMPro.TMP_Text>().text;
+
     protected static bool Active(string name) => Host.FindByName(name, true).activeInHierarchy;
 }

@@ -7,8 +7,6 @@ using Xunit;
 
 public class AchieveMenuTests : SceneTest
 {
-    static string Row(string row, string child) => Host.FindByName(row).transform.Find(child).GetComponent<TMP_Text>().text;
-
     [Fact]
     public void AchievementPaysAtFullProgressThenMovesOnLoopsOrEnds()
     {

@@ -6,8 +6,6 @@ using Xunit;
 
 public class PubTests : SceneTest
 {
-    static string Row(string row, string child) => Host.FindByName(row).transform.Find(child).GetComponent<TMP_Text>().text;
-
     [Fact]
     public void PetUnlocksAtItsKillCountThenLevelsWithGoldAndBuffsTheHero()
     {

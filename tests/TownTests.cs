@@ -47,8 +47,8 @@ public class SmithChurchTests : SceneTest
         Player player = Object.FindObjectOfType<Player>();
         Tap("ChurchButton");
         Host.Wait(2);
-        Assert.Equal("Attack", Host.FindByName("ChurchNode0").transform.Find("Name").GetComponent<TMPro.TMP_Text>().text);
-        Assert.Equal("1", Host.FindByName("ChurchNode0").transform.Find("Button/Cost").GetComponent<TMPro.TMP_Text>().text);
+        Assert.Equal("Attack", Row("ChurchNode0", "Name"));
+        Assert.Equal("1", Row("ChurchNode0", "Button/Cost"));
         Tap("ChurchNode0/Button");
         Assert.Equal(0, GameState.GetInt("Church01"));                      // no stones
         GameState.SetInt("Stone", 100);
@@ -57,8 +57,8 @@ public class SmithChurchTests : SceneTest
         Assert.Equal(2, GameState.GetInt("Church01"));
         Assert.Equal(97, GameState.GetInt("Stone"));                        // costs 1, then 2
         Assert.Equal(1.2f, player.m_AtkMult, 3);
-        Assert.Equal("Lv.2", Host.FindByName("ChurchNode0").transform.Find("NowLv").GetComponent<TMPro.TMP_Text>().text);
-        Assert.Equal("30%", Host.FindByName("ChurchNode0").transform.Find("NextValue").GetComponent<TMPro.TMP_Text>().text);
+        Assert.Equal("Lv.2", Row("ChurchNode0", "NowLv"));
+        Assert.Equal("30%", Row("ChurchNode0", "NextValue"));
 
         Tap("ChurchNode1/Button");
         Assert.Equal(11f, player.m_CriPer, 3);
@@ -80,7 +80,7 @@ public class SmithChurchTests : SceneTest
         Host.Wait(1.5f);
         Tap("ChurchButton");
         Host.Wait(2);
-        Assert.Equal("MAX", Host.FindByName("ChurchNode7").transform.Find("NowLv").GetComponent<TMPro.TMP_Text>().text);
+        Assert.Equal("MAX", Row("ChurchNode7", "NowLv"));
         int stones = GameState.GetInt("Stone");
         Tap("ChurchNode7/Button");
         Assert.Equal(stones, GameState.GetInt("Stone"));
