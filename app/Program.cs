@@ -103,7 +103,7 @@ namespace App
             }
             foreach (var source in UnityEngine.Object.FindObjectsOfType<AudioSource>())
             {
-                if (source.isPlaying) Console.WriteLine($"  audio {source.name}: {source.clip.name}{(source.mute ? " (muted)" : "")}");
+                if (source.isPlaying) Console.WriteLine($"  audio {source.name}: {source.clip.name} (volume {source.volume.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture)}){(source.mute ? " (muted)" : "")}");
                 if (source.lastOneShot != null) Console.WriteLine($"  sound {source.name}: {source.lastOneShot.name}");
                 source.lastOneShot = null;
             }

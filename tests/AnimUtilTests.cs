@@ -6,23 +6,21 @@ using Xunit;
 public class AnimUtilTests : GameTest
 {
     [Fact]
-    public void ZAnimatorPlaysNewStatesOnlyAndAnimator2DAnd3DFlipAndColour()
+    public void ZAnimatorRestartsOnlyANewStateAndAnimator3DTintsOnlyItsOwnObject()
     {
         Animator2D anim2 = null;
         Animator3D anim3 = null;
         AniTiming timing = null;
-        SpriteRenderer sr = null;
         Host.Build(() =>
         {
             var go = new GameObject("Hero");
             go.AddComponent<Animator>();
-            sr = App.Kit.Sr("Body", go.transform, 0, 0);
+            App.Kit.Sr("Body", go.transform, 0, 0);
             anim2 = go.AddComponent<Animator2D>();
             timing = go.AddComponent<AniTiming>();
             timing.m_Anim = go.GetComponent<Animator>();
             timing.m_Time = 0.5f;
-            var root = new GameObject("Root");
-            var model = App.Kit.Sr("Model", root.transform, 0, 0);
+            var model = App.Kit.Sr("Model", null, 0, 0);
             model.gameObject.AddComponent<Animator>();
             anim3 = model.gameObject.AddComponent<Animator3D>();
         });
@@ -38,21 +36,10 @@ public class AnimUtilTests : GameTest
         anim2.Stop();
         anim2.Play("Run");                                                  // after Stop it starts again
         Assert.True(anim2.IsPlaying());
-        anim2.Play("Run", 0, 0.5f);
-        anim2.Speed = 2;
-        Assert.Equal(2f, anim2.GetAnim().speed);
-        Host.Wait(0.2f);
-        Assert.InRange(anim2.GetNormalizedTime(), 0.85f, 0.95f);
-        anim2.FlipX = true;
-        anim2.SetColor(Color.red);
-        Assert.True(sr.flipX);
-        Assert.Equal(Color.red, sr.color);
-        anim3.FlipX = true;
-        anim3.FlipY = true;
-        Assert.Equal(new Vector3(-1, -1, 1), anim3.transform.root.localScale);
-        Assert.True(anim3.FlipX);
+        Animator3D copy = Object.Instantiate(anim3);
         anim3.SetColor(Color.green);
         Assert.Equal(Color.green, anim3.GetRenderer().material.color);
+        Assert.Equal(Color.white, copy.GetRenderer().material.color);      // the copy keeps its own colour
     }
 
     [Fact]

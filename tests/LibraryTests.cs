@@ -243,6 +243,7 @@ public class LibraryTests : GameTest
             c = Menu("C", -200, -400);
             b = Menu("B", 200, 400);
             a = Menu("A", -200, 400);
+            Menu("D", 1000, 400);                                           // off the screen: not selectable
             App.Kit.Img("Cover", canvas, -200, -400, 150, 150);            // C is covered: not selectable
         });
         Host.Step(1);

@@ -31,10 +31,15 @@ public class AchieveMenuTests : SceneTest
         Tap("AchieveNode0/Button");
         Assert.Equal(5, GameState.GetInt("Dia"));                          // not full: nothing
         GameState.SetInt("EnemyKill", 150);
+        Host.Step(2);
+        Tap("PetUnlockOk");                                                 // and unlocked the other pets
+        Host.Step(2);
         Assert.Equal("100/100", Row("AchieveNode0", "Progress"));
         Tap("AchieveNode0/Button");
         Assert.Equal(25, GameState.GetInt("Dia"));
-        Assert.Equal(1, GameState.GetInt("Achieve0"));                      // looping: stays on the last level
+        Assert.Equal(-1, GameState.GetInt("Achieve0"));                     // the last level: finished
+        Tap("AchieveNode0/Button");
+        Assert.Equal(25, GameState.GetInt("Dia"));                          // paid once
         Assert.Equal(150, GameState.GetInt("EnemyKill"));                   // the kill counter is kept
 
         Tap("AchieveNode1/Button");
@@ -45,7 +50,6 @@ public class AchieveMenuTests : SceneTest
         GameState.SetInt("SkinCount", 1);
         Tap("AchieveNode2/Button");
         Assert.Equal(-1, GameState.GetInt("Achieve2"));                     // not looping: finished
-        Tap("AchieveNode2/Button");
         Assert.Equal(35, GameState.GetInt("Dia"));
         GameState.SetInt("Stone", 999999990);
         GameState.SetInt("BurningCount", 5);
@@ -95,14 +99,14 @@ public class AchieveMenuTests : SceneTest
         Host.Step(2);
         Assert.True(Active("MenuOption"));
         Assert.False(Active("MenuMain"));
-        Find<Slider>("BgmSlider").value = 0.3f;
+        Tap("BgmSlider");                                                   // pressed in the middle
         Find<Slider>("SeSlider").value = 0.6f;
-        Assert.Equal(0.3f, Sound.GetVolume(STYPE.Bgm));
+        Assert.Equal(0.5f, Sound.GetVolume(STYPE.Bgm));
         Assert.Equal(0.6f, Sound.GetVolume(STYPE.Se));
         Tap("OptionOk");
         Host.Step(2);
         Assert.False(Active("MenuOption"));
-        Assert.Equal(0.3f, GameState.GetFloat("BgmVolume", 1));
+        Assert.Equal(0.5f, GameState.GetFloat("BgmVolume", 1));
         Assert.Equal(0.6f, GameState.GetFloat("SeVolume", 1));
 
         Tap("OptionButton");
@@ -111,7 +115,7 @@ public class AchieveMenuTests : SceneTest
         Assert.Equal(0.9f, Sound.GetVolume(STYPE.Bgm));
         Tap("OptionCancel");
         Host.Step(2);
-        Assert.Equal(0.3f, Sound.GetVolume(STYPE.Bgm));
+        Assert.Equal(0.5f, Sound.GetVolume(STYPE.Bgm));
         Assert.Equal(0.6f, Sound.GetVolume(STYPE.Ambient));
         Assert.Empty(Host.Errors);
     }

@@ -41,6 +41,28 @@ public class SmithChurchTests : SceneTest
     }
 
     [Fact]
+    public void AnOpenPanelCoversTheFieldAndThePetPopupCoversThePanel()
+    {
+        StartGame();
+        Player player = Object.FindObjectOfType<Player>();
+        player.m_AutoAttackTime = 1000;                                     // only taps attack
+        Tap("SmithButton");
+        Host.Wait(2);
+        float gauge = player.m_BurningGauge;
+        Tap("AttackButton");
+        Assert.Equal(gauge, player.m_BurningGauge);                         // the field is behind the panel
+        Tap("SmithBack");
+        Host.Wait(1.5f);
+        Tap("ChurchButton");
+        Host.Wait(2);
+        GameState.SetInt("Stone", 100);
+        GameState.SetInt("EnemyKill", 10);
+        Host.Step(2);
+        Tap("ChurchNode0/Button");
+        Assert.Equal(0, GameState.GetInt("Church01"));                      // the unlock popup is on top
+    }
+
+    [Fact]
     public void ChurchRowSpendsStonesToRaiseItsBuffOnTheHeroUpToMax()
     {
         StartGame();
@@ -102,6 +124,8 @@ public class SmithChurchTests : SceneTest
 
         GameState.SetInt("EnemyKill", 100);
         Assert.True(Host.FindByName("ChurchAlram").activeSelf);
+        Host.Step(2);
+        Tap("PetUnlockOk");                                                 // the kills unlocked the pets
         GameState.SetInt("Gold", 500);
         GameState.SetInt("APotion", 3);
         GameState.SetInt("PlayerWeapon", 2);
@@ -135,6 +159,7 @@ public class SmithChurchTests : SceneTest
     public void AdRebirthMultipliesTheStones()
     {
         GameState.SetInt("EnemyKill", 20);
+        GameState.SetInt("Pet0", 1);                                        // no unlock popup over the panel
         StartGame();
         Tap("ChurchButton");
         Host.Wait(2);

@@ -58,6 +58,8 @@ namespace UnityEngine
             var built = m_Built.ToArray();
             m_Built.Clear();
             foreach (var go in built) if (!go.m_IsPrefab && !go.m_Destroyed) go.m_Live = true;
+            // As when Unity loads a scene, screen-space canvases are laid out before any Awake or Start.
+            foreach (var go in built) if (go.m_Live) go.GetComponent<Canvas>()?.Layout();
             foreach (var go in built)
                 if (go.m_Live && go.m_Transform.m_Parent == null && go.activeInHierarchy) Activate(go);
         }
@@ -144,6 +146,7 @@ namespace UnityEngine
             if (Input.GetMouseButtonDown(0))
             {
                 m_Pressed = ButtonUnder(Input.mousePosition);
+                if (m_Pressed != null && m_Pressed.IsInteractable()) m_Pressed.Press(Input.mousePosition);
                 Camera cam = Camera.main;
                 if (cam != null)
                 {

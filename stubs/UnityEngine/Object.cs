@@ -105,7 +105,6 @@ namespace UnityEngine
             var c = (Component)Activator.CreateInstance(type, true);
             c.m_GameObject = this;
             m_Components.Add(c);
-            c.OnAdded();
             Host.OnComponentAdded(c);
             return c;
         }
@@ -140,7 +139,6 @@ namespace UnityEngine
         public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
         public override string name { get { return m_GameObject?.name; } set { m_GameObject.name = value; } }
         public bool CompareTag(string t) => m_GameObject.tag == t;
-        internal virtual void OnAdded() { }
         // Work the engine does for its own components every frame (animators, agents).
         internal virtual void EngineUpdate() { }
 

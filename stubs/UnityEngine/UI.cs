@@ -142,7 +142,6 @@ namespace UnityEngine
                 transform.localScale = Vector3.one;
             }
         }
-        internal override void OnAdded() { if (transform is RectTransform) Layout(); }
         internal override void EngineUpdate() { Layout(); }
     }
 }
@@ -203,6 +202,8 @@ namespace UnityEngine.UI
     {
         public void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList)
         {
+            // As Unity's raycaster, nothing is hit at a point outside the camera's view.
+            if (!new Rect(0, 0, Screen.width, Screen.height).Contains(eventData.position)) return;
             var all = GetComponentsInChildren<Graphic>();
             for (int i = all.Length - 1; i >= 0; i--)
             {
@@ -220,6 +221,7 @@ namespace UnityEngine.UI
         public Graphic targetGraphic;
         public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }
         public bool IsInteractable() => interactable && isActiveAndEnabled;
+        internal virtual void Press(Vector2 screen) { }
         internal virtual void Click() { }
     }
 
@@ -268,6 +270,12 @@ namespace UnityEngine.UI
                 m_Value = v;
                 onValueChanged.Invoke(v);
             }
+        }
+        // A press sets the value from the pointer's place along the slider, left to right.
+        internal override void Press(Vector2 screen)
+        {
+            Rect r = GetComponent<Graphic>().ScreenRect();
+            value = Mathf.Lerp(minValue, maxValue, (screen.x - r.xMin) / r.width);
         }
     }
 

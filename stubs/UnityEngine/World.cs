@@ -78,7 +78,16 @@ namespace UnityEngine
         public bool enabled = true;
         public int sortingOrder;
         public Material sharedMaterial = new Material((Shader)null);
-        public Material material { get { return sharedMaterial; } set { sharedMaterial = value; } }
+        [NonSerialized] bool m_OwnMaterial;
+        // As in Unity, the first read gives this renderer its own copy; sharedMaterial stays shared.
+        public Material material
+        {
+            get
+            {
+                if (!m_OwnMaterial) { sharedMaterial = new Material(sharedMaterial); m_OwnMaterial = true; }
+                return sharedMaterial;
+            }
+        }
         public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
         // Inside the main camera's view.
         public bool isVisible
