@@ -42,6 +42,7 @@ public class AutoSave : MonoBehaviour
     {
         if (pause)
         {
+            m_SaveAction?.Invoke();
             GameState.Save();
         }
     }

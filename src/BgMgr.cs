@@ -29,6 +29,7 @@ public class BgMgr : MonoBehaviour
     public void ResetBg( int index = 0)
     {
         m_Index = index;
+        GameState.SetInt("BgIndex", m_Index);
         for (int i = 0; i < m_Info.Length; ++i)
             m_Info[i].m_Bg.gameObject.SetActive(false);
         // index, including the saved BgIndex, must be within m_Info.

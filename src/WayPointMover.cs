@@ -68,7 +68,7 @@ public class WayPointMover : MonoBehaviour {
 
         // Reaching the point this step trims the move to land exactly on it, then advances the
         // index.
-        if (nextVel.magnitude >= distance) {
+        if (m_MoveSpeed * Time.fixedDeltaTime >= distance) {
             nextVel = vel * distance;
 
             switch (m_Type) {

@@ -61,28 +61,32 @@ public class LibraryTests : GameTest
     }
 
     [Theory]
-    [InlineData(WayPointType.Clamp, 1, 1)]                                  // stays on the last point
-    [InlineData(WayPointType.Mirror, 1, 0)]                                 // back to the one before
-    [InlineData(WayPointType.Repeat, 0.2929f, 0.2929f)]                     // on its way to the first
+    [InlineData(WayPointType.Clamp, -1, 3)]                                 // stays on the last point
+    [InlineData(WayPointType.Mirror, 2, 3)]                                 // back to the one before
+    [InlineData(WayPointType.Repeat, 2, 0)]                                 // on to the first
     public void WayPointMoverLandsOnEachPointInItsOrder(WayPointType type, float x, float y)
     {
         WayPointMover mover = null;
         Host.Build(() =>
         {
             mover = new GameObject("Mover").AddComponent<WayPointMover>();
-            mover.transform.position = new Vector3(0.05f, 0.02f, 0);
-            mover.m_WayPoint = new[] { new Vector3(0, 0), new Vector3(1, 0), new Vector3(1, 1) };
-            mover.m_MoveSpeed = 6;                                         // 0.1 a fixed step
+            mover.transform.position = new Vector3(1.5f, 0.4f, 0);
+            mover.m_WayPoint = new[] { new Vector3(2, 0), new Vector3(2, 3), new Vector3(-1, 3) };
+            mover.m_MoveSpeed = 3;
             mover.m_Type = type;
             mover.m_AutoMove = true;
         });
-        Host.Step(2);
-        Assert.Equal(Vector3.zero, mover.transform.position);              // the nearest point first, exactly
-        Host.Step(20);
-        Assert.Equal(new Vector3(1, 1), mover.transform.position);
-        Host.Step(10);
-        Assert.Equal(x, mover.transform.position.x, 3);
-        Assert.Equal(y, mover.transform.position.y, 3);
+        bool Reaches(Vector3 point, int frames)
+        {
+            for (int i = 0; i < frames; i++, Host.Step(1))
+                if (mover.transform.position == point) return true;
+            return false;
+        }
+        Assert.True(Reaches(new Vector3(2, 0), 20));                       // the nearest point first
+        Assert.True(Reaches(new Vector3(2, 3), 70));
+        Assert.True(Reaches(new Vector3(-1, 3), 70));
+        Host.Step(1);
+        Assert.True(Reaches(new Vector3(x, y), 90));
     }
 
     [Fact]

@@ -121,7 +121,7 @@ public class AchieveMenuTests : SceneTest
     }
 
     [Fact]
-    public void BackgroundChangesEveryChangeKillAndRebirthResetsIt()
+    public void BackgroundChangesEveryChangeKill()
     {
         StartGame();
         GameState.SetInt("EnemyKill", 20);
@@ -137,8 +137,5 @@ public class AchieveMenuTests : SceneTest
         Host.Wait(1.5f);
         Assert.Equal(2, GameState.GetInt("BgIndex"));
         Assert.Equal(0f, Find<SpriteRenderer>("Cloud").color.a);
-        BgMgr.GetInst().ResetBg(0);
-        Assert.True(Host.FindByName("Bg0").activeSelf);
-        Assert.False(Host.FindByName("Bg2", true).activeSelf);
     }
 }

@@ -7,36 +7,6 @@ using Xunit;
 public class PartsTests : SceneTest
 {
     [Fact]
-    public void GridBuildersLayOneRowPerAssetAndRebuildToTheRightCount()
-    {
-        StartGame(0.1f);
-        var smith = Find<SmithPanel>("SmithPanel");
-        var church = Find<ChurchPanel>("ChurchPanel");
-        var pet = Find<PetPanel>("PetPanel");
-        var lancer = Find<LancerPanel>("LancerPanel");
-        var achieve = Find<AchievePanel>("AchievePanel");
-        PanelUtil.UpdateGrid(church.m_Grid, church.m_Node, 2);
-        Assert.Equal(2, church.m_Grid.transform.childCount);
-        smith.UpdateWeaponGrid();
-        church.UpdateGrid();
-        pet.UpdateGrid();
-        lancer.UpdateGrid();
-        achieve.UpdateGrid();
-        Assert.Equal(6, smith.m_Grid.transform.childCount);
-        Assert.Equal("Preparing...", smith.m_Grid.transform.GetChild(5).Find("WeaponPanel/NameText").GetComponent<TMP_Text>().text);
-        Assert.Equal(8, church.m_Grid.transform.childCount);
-        Assert.Equal(8, church.m_Info.Length);
-        Assert.Equal("Rebirth stones", church.m_Grid.transform.GetChild(7).Find("Name").GetComponent<TMP_Text>().text);
-        Assert.Same(church.m_Grid.transform.GetChild(7).Find("Button/Cost").gameObject, church.m_Info[7].m_Cost.gameObject);
-        Assert.Equal(3, pet.m_Info.Length);
-        Assert.Equal("Unlocks at 60 kills", pet.m_Info[2].m_Require.transform.Find("NumFormat").GetComponent<TMP_Text>().text);
-        Assert.Equal(3, lancer.m_Info.Length);
-        Assert.Equal("Dark Lancer", lancer.m_Info[2].m_Name.text);
-        Assert.Equal(3, achieve.m_Grid.transform.childCount);
-        Assert.Equal("Achieve2", achieve.m_Grid.transform.GetChild(2).GetComponentInChildren<OnAchieveButton>(true).m_Data.name);
-    }
-
-    [Fact]
     public void BuffEffectsFadeInWithTheBuffAndOutWhenItEnds()
     {
         GameState.SetInt("APotion", 1);

@@ -57,8 +57,11 @@ public class SaveTests : SceneTest
     {
         StartGame();
         GameState.SetInt("Gold", 99);
+        Object.FindObjectOfType<Player>().m_BurningGauge = 46;
         Host.Pause(true);
-        Assert.Contains("Gold\t99", File.ReadAllText(Path.Combine(m_SaveDir, "GameState.txt")));
+        string saved = File.ReadAllText(Path.Combine(m_SaveDir, "GameState.txt"));
+        Assert.Contains("Gold\t99", saved);
+        Assert.Contains("BurningGauge\t46", saved);                        // the player's own save runs too
     }
 
     [Fact]

@@ -151,6 +151,7 @@ public class SmithChurchTests : SceneTest
         Assert.Equal(1, GameState.GetInt("ReinCount"));
         Assert.InRange(GameState.GetInt("EnemyKill"), 0, 2);
         Assert.True(Host.FindByName("Bg0").activeSelf);
+        Assert.Equal(0, GameState.GetInt("BgIndex"));                       // saved as shown
         Assert.InRange(EnemyMgr.GetInst().GetNearEnemy().GetComponent<Enemy>().m_Lv, 0, 2);
         Assert.Empty(Host.Errors);
     }
