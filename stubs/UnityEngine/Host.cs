@@ -416,7 +416,6 @@ namespace UnityEngine
                 if (y is IEnumerator nested) { c.m_Stack.Push(nested); continue; }
                 c.m_Wait = y;
                 if (y is WaitForSeconds w) c.m_WaitUntil = Time.time + w.m_Seconds;
-                else if (y is WaitForSecondsRealtime r) c.m_WaitUntil = Time.unscaledTime + r.m_Seconds;
                 return;
             }
         }
@@ -426,19 +425,12 @@ namespace UnityEngine
             if (c.m_Done || c.m_LastFrame == Frame) return;
             object w = c.m_Wait;
             bool ready = w is WaitForSeconds ? Time.time >= c.m_WaitUntil
-                : w is WaitForSecondsRealtime ? Time.unscaledTime >= c.m_WaitUntil
                 : w is Coroutine other ? other.m_Done
                 : w is AsyncOperation op ? op.isDone
                 : true;
             if (!ready) return;
             c.m_LastFrame = Frame;
             Advance(c);
-        }
-
-        internal static IEnumerator InvokeLater(MonoBehaviour mb, string method, float time)
-        {
-            yield return new WaitForSeconds(time);
-            Send(mb, method);
         }
     }
 }

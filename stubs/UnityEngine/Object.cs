@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
@@ -26,7 +25,6 @@ namespace UnityEngine
             return ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public static implicit operator bool(Object o) => !IsNull(o);
         public override bool Equals(object o) => ReferenceEquals(this, o) || (o == null && m_Destroyed);
         public override int GetHashCode() => m_Id;
 
@@ -52,7 +50,6 @@ namespace UnityEngine
             return null;
         }
         public static T[] FindObjectsOfType<T>() where T : Object => Host.LiveObjects(typeof(T), false).Cast<T>().ToArray();
-        public static Object[] FindObjectsOfType(Type type) => Host.LiveObjects(type, false).ToArray();
     }
 
 
@@ -67,7 +64,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { }
         public GameObject(string name, params Type[] components) : this(name, components.Contains(typeof(RectTransform)))
         {
@@ -86,8 +82,6 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public bool activeSelf => m_ActiveSelf;
         public bool activeInHierarchy => m_ActiveSelf && (m_Transform.parent == null || m_Transform.parent.gameObject.activeInHierarchy);
-        public bool CompareTag(string t) => tag == t;
-        public Scene scene => new Scene { name = m_DontDestroy ? "DontDestroyOnLoad" : Host.ActiveSceneName };
 
         public void SetActive(bool value)
         {
@@ -112,19 +106,11 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) => m_Components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.m_Destroyed);
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
-        public Component GetComponent(string type) => m_Components.FirstOrDefault(c => c.GetType().Name == type);
-        public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
         public T[] GetComponents<T>() => m_Components.Where(c => c is T && !c.m_Destroyed).Cast<T>().ToArray();
         public T GetComponentInChildren<T>(bool includeInactive = false) => m_Transform.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_Transform.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => m_Transform.GetComponentInParent<T>();
 
-        public static GameObject Find(string name)
-        {
-            foreach (var o in Host.LiveObjects(typeof(GameObject), false))
-                if (((GameObject)o).name == name) return (GameObject)o;
-            return null;
-        }
         public static GameObject FindWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
         public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
         public static GameObject[] FindGameObjectsWithTag(string tag) =>
@@ -142,13 +128,10 @@ namespace UnityEngine
         // Work the engine does for its own components every frame (animators, agents).
         internal virtual void EngineUpdate() { }
 
-        public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();
-        public bool TryGetComponent<T>(out T component) => m_GameObject.TryGetComponent(out component);
         public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => m_GameObject.GetComponentInParent<T>();
     }
 
     public class Behaviour : Component
@@ -187,34 +170,6 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { m_Seconds = seconds; }
     }
 
-    public class WaitForSecondsRealtime : YieldInstruction
-    {
-        internal float m_Seconds;
-        public WaitForSecondsRealtime(float seconds) { m_Seconds = seconds; }
-    }
-
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public void Reset() { }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        Func<bool> m_Predicate;
-        public WaitUntil(Func<bool> predicate) { m_Predicate = predicate; }
-        public override bool keepWaiting => !m_Predicate();
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        Func<bool> m_Predicate;
-        public WaitWhile(Func<bool> predicate) { m_Predicate = predicate; }
-        public override bool keepWaiting => m_Predicate();
-    }
-
     public class MonoBehaviour : Behaviour
     {
         [NonSerialized] internal bool m_Awoken;
@@ -223,7 +178,6 @@ namespace UnityEngine
         [NonSerialized] internal List<Coroutine> m_Coroutines = new List<Coroutine>();
 
 
-        public Coroutine StartCoroutine(IEnumerator routine) => Host.StartCoroutine(this, routine, null);
         public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
         public Coroutine StartCoroutine(string methodName, object value)
         {
@@ -237,11 +191,8 @@ namespace UnityEngine
             return Host.StartCoroutine(this, (IEnumerator)m.Invoke(this, args), methodName);
         }
         public void StopCoroutine(string methodName) { foreach (var c in m_Coroutines.ToArray()) if (c.m_Name == methodName) Host.StopCoroutine(c); }
-        public void StopCoroutine(IEnumerator routine) { foreach (var c in m_Coroutines.ToArray()) if (c.m_Root == routine) Host.StopCoroutine(c); }
         public void StopCoroutine(Coroutine routine) { if (routine != null) Host.StopCoroutine(routine); }
         public void StopAllCoroutines() { foreach (var c in m_Coroutines.ToArray()) Host.StopCoroutine(c); }
-
-        public void Invoke(string methodName, float time) => StartCoroutine(Host.InvokeLater(this, methodName, time));
     }
 
     public class ScriptableObject : Object

@@ -16,7 +16,6 @@ namespace UnityEngine
         [NonSerialized] internal List<Transform> m_Children = new List<Transform>();
 
         public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
-        public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value; } }
         public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
 
         public Vector3 position
@@ -31,8 +30,6 @@ namespace UnityEngine
         }
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 lossyScale => m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale);
-        public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
         public Vector3 forward => rotation * Vector3.forward;
 
         public void SetPositionAndRotation(Vector3 p, Quaternion r) { position = p; rotation = r; }
@@ -62,7 +59,6 @@ namespace UnityEngine
         }
 
         public Transform parent { get { return m_Parent; } set { SetParent(value, true); } }
-        public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if (p == m_Parent) return;
@@ -84,13 +80,6 @@ namespace UnityEngine
         public Transform root => m_Parent == null ? this : m_Parent.root;
         public int childCount => m_Children.Count;
         public Transform GetChild(int i) => m_Children[i];
-        public void SetSiblingIndex(int i)
-        {
-            if (m_Parent == null) return;
-            m_Parent.m_Children.Remove(this);
-            m_Parent.m_Children.Insert(Mathf.Clamp(i, 0, m_Parent.m_Children.Count), this);
-        }
-        public bool IsChildOf(Transform p) => this == p || (m_Parent != null && m_Parent.IsChildOf(p));
         public IEnumerator GetEnumerator() => m_Children.ToArray().GetEnumerator();
 
         public Transform Find(string path)

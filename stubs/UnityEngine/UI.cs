@@ -5,13 +5,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine.EventSystems;
-using UnityEngine.UI;
 
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
     [Serializable]
     public class PersistentCall
@@ -51,7 +49,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { m_Listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { m_Listeners.Remove(call); }
         public void Invoke() { InvokeAll(); }
     }
 
@@ -59,16 +56,7 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) { m_Listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { m_Listeners.Remove(call); }
         public void Invoke(T0 arg0) { InvokeAll(arg0); }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0, T1> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0, T1> call) { m_Listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0, T1> call) { m_Listeners.Remove(call); }
-        public void Invoke(T0 arg0, T1 arg1) { InvokeAll(arg0, arg1); }
     }
 }
 
@@ -82,21 +70,18 @@ namespace UnityEngine.EventSystems
     public class PointerEventData : BaseEventData
     {
         public Vector2 position;
-        public Vector2 delta;
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
     }
 
     public struct RaycastResult
     {
         public GameObject gameObject;
-        public float distance;
         public int depth;
         public Vector2 screenPosition;
     }
 
     public class EventSystem : MonoBehaviour
     {
-        public static EventSystem current => FindObjectOfType<EventSystem>();
     }
 
     public class UIBehaviour : MonoBehaviour
@@ -112,7 +97,7 @@ namespace UnityEngine.UI
 {
     using UnityEngine.Events;
 
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+    public enum RenderMode { ScreenSpaceCamera, WorldSpace }
 }
 
 namespace UnityEngine
@@ -179,7 +164,7 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
+        public enum Type { Simple, Filled }
         public Sprite sprite;
         public Type type;
         [SerializeField] float m_FillAmount = 1;
@@ -189,7 +174,6 @@ namespace UnityEngine.UI
     public class Text : MaskableGraphic
     {
         public string text = string.Empty;
-        public int fontSize = 14;
     }
 
     public class Outline : MonoBehaviour
@@ -219,7 +203,6 @@ namespace UnityEngine.UI
     {
         public bool interactable = true;
         public Graphic targetGraphic;
-        public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }
         public bool IsInteractable() => interactable && isActiveAndEnabled;
         internal virtual void Press(Vector2 screen) { }
         internal virtual void Click() { }
@@ -283,7 +266,6 @@ namespace UnityEngine.UI
     {
         public RectTransform content;
         public RectTransform viewport;
-        public bool horizontal = true, vertical = true;
         // 0 at the content's left edge against the viewport's, 1 at its right edge.
         public float horizontalNormalizedPosition
         {
@@ -304,16 +286,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class LayoutGroup : UIBehaviour
-    {
-        public RectOffset padding = new RectOffset();
-    }
-
-    [Serializable]
-    public class RectOffset
-    {
-        public int left, right, top, bottom;
-    }
+    public class LayoutGroup : UIBehaviour { }
 
     // Lays its active children out in cells from the top left, row by row (or in constrained rows).
     public class GridLayoutGroup : LayoutGroup
@@ -334,14 +307,14 @@ namespace UnityEngine.UI
             int cols;
             if (constraint == Constraint.FixedColumnCount) cols = Mathf.Max(1, constraintCount);
             else if (constraint == Constraint.FixedRowCount) cols = Mathf.CeilToInt(n / (float)Mathf.Max(1, constraintCount));
-            else cols = Mathf.Max(1, Mathf.FloorToInt((rt.rect.width - padding.left - padding.right + spacing.x) / (cellSize.x + spacing.x)));
+            else cols = Mathf.Max(1, Mathf.FloorToInt((rt.rect.width + spacing.x) / (cellSize.x + spacing.x)));
             for (int i = 0; i < n; i++)
             {
                 int col = i % cols, row = i / cols;
                 children[i].sizeDelta = cellSize;
                 children[i].anchoredPosition = new Vector2(
-                    rt.rect.xMin + padding.left + cellSize.x / 2 + col * (cellSize.x + spacing.x),
-                    rt.rect.yMax - padding.top - cellSize.y / 2 - row * (cellSize.y + spacing.y));
+                    rt.rect.xMin + cellSize.x / 2 + col * (cellSize.x + spacing.x),
+                    rt.rect.yMax - cellSize.y / 2 - row * (cellSize.y + spacing.y));
             }
         }
         internal override void EngineUpdate() { SetLayout(); }
@@ -356,17 +329,12 @@ namespace TMPro
     public class TMP_Text : MaskableGraphic
     {
         [SerializeField] string m_Text = string.Empty;
-        public float fontSize = 36;
         public virtual string text { get { return m_Text; } set { m_Text = value ?? string.Empty; } }
         public float alpha { get { return color.a; } set { var c = color; c.a = value; color = c; } }
     }
 
     public class TextMeshProUGUI : TMP_Text { }
 
-    // A world-space text; its bounds are taken as a unit square around its position.
-    public class TextMeshPro : TMP_Text
-    {
-        public int sortingOrder;
-        public Bounds bounds => new Bounds(transform.position, Vector3.one);
-    }
+    // A world-space text.
+    public class TextMeshPro : TMP_Text { }
 }

@@ -6,8 +6,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum FilterMode { Point, Bilinear, Trilinear }
-    public enum TextureFormat { RGBA32 = 4, ARGB32 = 5 }
+    public enum FilterMode { Point, Bilinear }
     public enum TextureWrapMode { Repeat, Clamp }
 
     public class Texture : Object
@@ -21,7 +20,6 @@ namespace UnityEngine
     {
         Color[] m_Pixels;
         public Texture2D(int width, int height) { this.width = width; this.height = height; m_Pixels = new Color[width * height]; }
-        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
         public Color GetPixel(int x, int y) => m_Pixels[y * width + x];
         public void SetPixels(Color[] colors) { m_Pixels = (Color[])colors.Clone(); }
         public void Apply() { }
@@ -60,17 +58,13 @@ namespace UnityEngine
         public Texture mainTexture;
         public Color color = Color.white;
         Dictionary<string, float> m_Floats = new Dictionary<string, float>();
-        Dictionary<string, Color> m_Colors = new Dictionary<string, Color>();
         public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : string.Empty; }
         public Material(Material source)
         {
             shader = source.shader; mainTexture = source.mainTexture; color = source.color; name = source.name;
             m_Floats = new Dictionary<string, float>(source.m_Floats);
-            m_Colors = new Dictionary<string, Color>(source.m_Colors);
         }
         public void SetFloat(string name, float value) { m_Floats[name] = value; }
-        public float GetFloat(string name) => m_Floats.TryGetValue(name, out float v) ? v : 0;
-        public void SetColor(string name, Color value) { m_Colors[name] = value; }
     }
 
     public class Renderer : Component
@@ -103,7 +97,7 @@ namespace UnityEngine
         }
     }
 
-    public enum SpriteDrawMode { Simple, Sliced, Tiled }
+    public enum SpriteDrawMode { Simple, Sliced }
 
     public class SpriteRenderer : Renderer
     {
@@ -135,7 +129,6 @@ namespace UnityEngine
         public bool orthographic = true;
         public float orthographicSize = 5;
         public float fieldOfView = 60;
-        public float nearClipPlane = 0.3f;
         public float aspect => (float)Screen.width / Screen.height;
         public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
 
@@ -168,16 +161,11 @@ namespace UnityEngine
         public Vector3 ScreenToViewportPoint(Vector3 s) => new Vector3(s.x / Screen.width, s.y / Screen.height, s.z);
     }
 
-    public class AnimationClip : Object
-    {
-        public float length = 1;
-    }
+    public class AnimationClip : Object { }
 
     public class AudioClip : Object
     {
         public float length = 1;
-        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
-            => new AudioClip { name = name, length = (float)lengthSamples / frequency };
     }
 
     public class AudioSource : Behaviour
@@ -195,7 +183,6 @@ namespace UnityEngine
             m_EndTime = Time.unscaledTime + (clip != null ? clip.length : 0);
         }
         public void Stop() { m_Playing = false; }
-        public void Pause() { m_Playing = false; }
         public void PlayOneShot(AudioClip c, float volumeScale = 1) { lastOneShot = c; }
     }
 
@@ -222,7 +209,6 @@ namespace UnityEngine
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) =>
             new AnimatorStateInfo { normalizedTime = m_Time / Length(), length = Length(), m_Name = m_State };
         internal override void EngineUpdate() { m_Time += Time.deltaTime * speed; }
-        public void SetFloat(string name, float value) { }
     }
 
     public class Collider2D : Behaviour
@@ -261,11 +247,6 @@ namespace UnityEngine
         public static Vector2 gravity = new Vector2(0, -9.81f);
         public const int DefaultRaycastLayers = -5;
 
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-        {
-            var all = RaycastAll(origin, direction, distance, layerMask);
-            return all.Length > 0 ? all[0] : default(RaycastHit2D);
-        }
         public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
             => Cast(origin, Vector2.zero, direction, distance, layerMask);
         public static RaycastHit2D[] BoxCastAll(Vector2 origin, Vector2 size, float angle, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
