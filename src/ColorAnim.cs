@@ -24,6 +24,8 @@ public class ColorAnim : FSM
         // FSM's OnEnable appears to start m_State; an empty state means it waits for Play.
         if (m_AutoPlay)
         {
+            m_Dir = 1;
+            m_Time = 0;
             m_State = "Co_Update";
         }
         else
@@ -59,6 +61,7 @@ public class ColorAnim : FSM
             ResetColor();
         }
         StopState();
+        m_IsPlaying = false;
     }
 
     public void ResetColor()

@@ -33,6 +33,11 @@ public class DamageEffect : FSM
         base.OnEnable();
     }
 
+    void OnDestroy()
+    {
+        Destroy(m_HSBMat);
+    }
+
     public void OnDamage()
     {
         // Calling again while a flash is running restarts it, assuming StartState replaces the

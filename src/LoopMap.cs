@@ -200,7 +200,7 @@ public class LoopMap : MonoBehaviour
     public void UpdatePlayBounds()
     {
         SpriteRenderer[] childSprites = GetComponentsInChildren<SpriteRenderer>();
-        m_PlayBounds = new Bounds();
+        m_PlayBounds = childSprites.Length > 0 ? childSprites[0].bounds : new Bounds();
 
         foreach (SpriteRenderer child in childSprites)
         {
@@ -250,7 +250,7 @@ public class LoopMap : MonoBehaviour
 
     private void AutoScrolling()
     {
-        m_Tf.Translate(m_HorizontalSpeed * Time.fixedDeltaTime, m_VerticalSpeed * Time.fixedDeltaTime, 0);
+        m_Tf.Translate(m_HorizontalSpeed * Time.deltaTime, m_VerticalSpeed * Time.deltaTime, 0);
     }
 
     private void UpdateSpeed()

@@ -29,9 +29,13 @@ public class ObjDic<T> : MonoBehaviour where T : ObjDic<T>
 
     public void ChangeName(string cName)
     {
-        // The key and the GameObject name change together, so OnDisable removes the right entry.
-        m_Dic.Remove(name);
-        m_Dic.Add(cName, this as T);
+        // The key and the GameObject name change together, so OnDisable removes the right entry;
+        // a local or disabled object has no entry and only changes its name.
+        if (!m_Local && isActiveAndEnabled)
+        {
+            m_Dic.Remove(name);
+            m_Dic.Add(cName, this as T);
+        }
         name = cName;
     }
 

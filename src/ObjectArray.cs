@@ -68,7 +68,7 @@ public struct ObjectArray
         object o;
         if (TryGetValue(i, out o))
         {
-            t = (T)o;
+            t = GetValue<T>(i);
             return true;
         }
 

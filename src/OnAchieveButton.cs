@@ -82,9 +82,11 @@ public class OnAchieveButton : MonoBehaviour
             return;
         }
 
-        // Unhooks using the new level's key before m_LvData changes, so a listener on the previous
-        // level's key stays registered unless both levels share one key.
-        GameState.RemoveIntAction(m_Data.m_Data[m_Lv].m_ValueKey, OnChangeValue);
+        // Unhooks the previous level's key before m_LvData changes; the first call has none.
+        if (m_LvData.m_ValueKey != null)
+        {
+            GameState.RemoveIntAction(m_LvData.m_ValueKey, OnChangeValue);
+        }
         m_LvData = m_Data.m_Data[m_Lv];
         m_AchieveName.text = m_LvData.m_AchieveName;
         m_Condition.text = m_LvData.m_Condition;

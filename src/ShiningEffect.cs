@@ -34,6 +34,11 @@ public abstract class ShiningEffect : MonoBehaviour
         SetActiveMat(false);
     }
 
+    void OnDestroy()
+    {
+        Destroy(m_Mat);
+    }
+
     public void ResetTime()
     {
         m_Time = 0.0f;

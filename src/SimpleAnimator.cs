@@ -143,9 +143,9 @@ public class SimpleAnimator : IAnimator
 
     public override void Stop()
     {
-        // m_IsPlaying is left unchanged here; only non-looping clips clear it.
         m_State = string.Empty;
         m_CurrentClip = null;
+        m_IsPlaying = false;
     }
 
     public override float Speed

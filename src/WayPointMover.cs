@@ -98,12 +98,14 @@ public class WayPointMover : MonoBehaviour {
                         }
                     }
                     break;
-                // Only the upper end wraps; with m_IndexDir -1 the index goes negative and the
-                // next call throws.
+                // Wraps at either end, so m_IndexDir -1 goes from the first point to the last.
                 case WayPointType.Repeat:
                     m_CurrentIndex += m_IndexDir;
                     if (m_CurrentIndex >= m_WayPoint.Length) {
                         m_CurrentIndex = 0;
+                    }
+                    if (m_CurrentIndex < 0) {
+                        m_CurrentIndex = m_WayPoint.Length - 1;
                     }
                     break;
             }
@@ -112,9 +114,8 @@ public class WayPointMover : MonoBehaviour {
     }
 
     public void Move() {
-        // Translate defaults to Space.Self, so the world-space step is only exact while the object
-        // is unrotated and unscaled.
-        m_Tf.Translate(GetNextMoveAmount());
+        // The step is in world space, so the object's rotation does not turn it.
+        m_Tf.Translate(GetNextMoveAmount(), Space.World);
     }
 
     private void FindNearPoint() {

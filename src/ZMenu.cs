@@ -129,10 +129,12 @@ public class ZMenu : MonoBehaviour {
     }
 
     public void Select() {
-        // Only the previous menu is cleared, which fits stepping forward; stepping back leaves the
-        // next menu highlighted.
+        // Both neighbours are cleared, so stepping either way leaves one menu highlighted.
         if (m_PrevMenu != null) {
             m_PrevMenu.Unselect();
+        }
+        if (m_NextMenu != null) {
+            m_NextMenu.Unselect();
         }
         switch (m_Type) {
             case ButtonType.Sprite:

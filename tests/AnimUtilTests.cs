@@ -147,6 +147,15 @@ public class AnimUtilTests : GameTest
         Assert.NotNull(ZButton.GetObj("New"));
         Assert.Null(ZButton.GetObj("Old"));
         Assert.Equal("New", ZButton.GetObj("New").name);
+        ZButton button = ZButton.GetObj("New");
+        button.gameObject.SetActive(false);
+        button.ChangeName("Renamed");                                       // disabled: only the name changes
+        button.gameObject.SetActive(true);
+        Assert.Same(button, ZButton.GetObj("Renamed"));
+        Assert.Empty(Host.Errors);
+        var values = new ObjectArray();
+        values.SetValue(new object[] { null });
+        Assert.True(values.TryGetValue(0, out bool cri) && !cri);           // a null slot gives the default
 
         SceneUtil.ResetScene();
         Host.Step(1);

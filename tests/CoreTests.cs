@@ -32,9 +32,20 @@ public class CoreTests : GameTest
         Assert.NotEqual(Color.red, sr.color);        // re-enabled after Start: the state runs again
 
         anim.Stop(false);
+        Assert.False(anim.IsPlaying());
         sr.color = Color.red;
         Host.Step(5);
         Assert.Equal(Color.red, sr.color);
+
+        anim.m_Type = ColorAnim.PlayType.Clamp;
+        anim.Play();
+        Host.Step(62);
+        Assert.False(anim.IsPlaying());
+        anim.gameObject.SetActive(false);
+        anim.gameObject.SetActive(true);
+        Host.Step(1);
+        Assert.True(anim.IsPlaying());                 // auto-play starts over from the gradient's start
+        Assert.True(sr.color.r < 0.1f);
         Assert.Empty(Host.Errors);
     }
 

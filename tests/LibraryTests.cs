@@ -33,17 +33,18 @@ public class LibraryTests : GameTest
         Host.Build(() =>
         {
             cam = MainCamera(1);
+            cam.transform.position = new Vector3(10, 0, -10);
             map = new GameObject("Map").AddComponent<LoopMap>();
-            var tile = App.Kit.Sr("Tile", map.transform, 0, 0, App.Kit.Sprite("Tile", 200, 200));
+            var tile = App.Kit.Sr("Tile", map.transform, 10, 0, App.Kit.Sprite("Tile", 200, 200));   // away from the origin
             map.m_Bounds = tile.bounds;
         });
         Assert.Equal(9, map.transform.childCount);
         Host.Step(1);
         Assert.Equal(Vector3.zero, map.transform.position);
-        cam.transform.position = new Vector3(2.6f, 0, -10);               // the view's right edge passes the tiled area
+        cam.transform.position = new Vector3(12.6f, 0, -10);               // the view's right edge passes the tiled area
         Host.Step(1);
         Assert.Equal(2f, map.transform.position.x);
-        cam.transform.position = new Vector3(-0.6f, -2.6f, -10);
+        cam.transform.position = new Vector3(9.4f, -2.6f, -10);
         Host.Step(1);
         Assert.Equal(new Vector3(0, -2, 0), map.transform.position);
 
@@ -71,6 +72,7 @@ public class LibraryTests : GameTest
         {
             mover = new GameObject("Mover").AddComponent<WayPointMover>();
             mover.transform.position = new Vector3(1.5f, 0.4f, 0);
+            mover.transform.rotation = Quaternion.Euler(0, 0, 90);          // turned: the steps stay in world space
             mover.m_WayPoint = new[] { new Vector3(2, 0), new Vector3(2, 3), new Vector3(-1, 3) };
             mover.m_MoveSpeed = 3;
             mover.m_Type = type;
@@ -87,6 +89,25 @@ public class LibraryTests : GameTest
         Assert.True(Reaches(new Vector3(-1, 3), 70));
         Host.Step(1);
         Assert.True(Reaches(new Vector3(x, y), 90));
+    }
+
+    [Fact]
+    public void WayPointMoverRepeatingBackwardGoesFromTheFirstPointToTheLast()
+    {
+        WayPointMover mover = null;
+        Host.Build(() =>
+        {
+            mover = new GameObject("Mover").AddComponent<WayPointMover>();
+            mover.m_WayPoint = new[] { Vector3.zero, new Vector3(0, 1), new Vector3(1, 1) };
+            mover.m_MoveSpeed = 3;
+            mover.m_Type = WayPointType.Repeat;
+            mover.m_AutoMove = true;
+        });
+        mover.SetDir(-1);
+        Host.Step(10);
+        Vector3 p = mover.transform.position;
+        Assert.True(p.x > 0 && p.x == p.y);                                 // on the first point: heads for the last
+        Assert.Empty(Host.Errors);
     }
 
     [Fact]

@@ -57,6 +57,19 @@ public class AchieveMenuTests : SceneTest
         Assert.Equal(999999991, GameState.GetInt("Stone"));
         GameState.SetInt("EnemyKill", 0);
         Assert.False(Host.FindByName("AchieveAlram", true).activeSelf);
+
+        var twoKeys = ScriptableObject.CreateInstance<AchieveData>();
+        twoKeys.name = "TwoKeys";
+        twoKeys.m_RewardKey = "Dia";
+        twoKeys.m_Data = new[] { new AchieveData.Data { m_ValueKey = "KeyA", m_MaxValue = 1 },
+            new AchieveData.Data { m_ValueKey = "KeyB", m_MaxValue = 5 } };
+        var row = Host.FindByName("AchieveNode1").GetComponentInChildren<OnAchieveButton>();
+        row.m_Data = twoKeys;
+        GameState.SetInt("KeyA", 1);
+        row.UpdateLv();
+        Tap("AchieveNode1/Button");
+        GameState.SetInt("KeyA", 3);
+        Assert.Equal("0/5", Row("AchieveNode1", "Progress"));               // the last level's counter is let go
         Assert.Empty(Host.Errors);
     }
 
