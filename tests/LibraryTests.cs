@@ -41,7 +41,7 @@ public class LibraryTests : GameTest
         Assert.Equal(9, map.transform.childCount);
         Host.Step(1);
         Assert.Equal(Vector3.zero, map.transform.position);
-        cam.transform.position = new Vector3(12.6f, 0, -10);               // the view's right edge passes the tiled area
+        cam.transform.position = new Vector3(12.6f, 0, -10);              // the view's right edge passes the tiled area
         Host.Step(1);
         Assert.Equal(2f, map.transform.position.x);
         cam.transform.position = new Vector3(9.4f, -2.6f, -10);
