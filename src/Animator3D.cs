@@ -43,7 +43,7 @@ public class Animator3D : ZAnimator
         get
         {
             // Flipped means the root's x scale is negative; a zero scale reads as not flipped.
-            return GetTf().root.localScale.x < 0 ? true : false;
+            return GetTf().root.localScale.x < 0;
         }
         set
         {
@@ -66,7 +66,7 @@ public class Animator3D : ZAnimator
     {
         get
         {
-            return GetTf().root.localScale.y < 0 ? true : false;
+            return GetTf().root.localScale.y < 0;
         }
         set
         {

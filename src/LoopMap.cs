@@ -233,7 +233,7 @@ public class LoopMap : MonoBehaviour
     {
         for (int i = 0; i < m_OriginList.Count; i++)
         {
-            GameObject o = Instantiate(m_OriginList[i]) as GameObject;
+            GameObject o = Instantiate(m_OriginList[i]);
             o.transform.position = m_OriginList[i].transform.position;
             o.transform.Translate(tx, ty, 0);
             // Clones take the original's parent, so they move with the group.
@@ -264,17 +264,14 @@ public class LoopMap : MonoBehaviour
             //カメラ座標を格納
             m_PrevCamPos = m_CamTf.position;
 
-            Vector3 center = m_PlayBounds.center;
             //移動量にスピードの比率をかける
             if (m_Horizontal)
             {
                 transform.Translate(moveFromPreFrame.x * m_Speed, 0, 0);
-                center.x += moveFromPreFrame.x * m_Speed;
             }
             if (m_Vertical)
             {
                 transform.Translate(0, moveFromPreFrame.y * m_Speed, 0);
-                center.y += moveFromPreFrame.y * m_Speed;
             }
         }
     }

@@ -108,8 +108,8 @@ public class MenuPanel : FSM {
     }
 
     public bool CheckReward() {
-        // Available once the stored time has passed; an unparsed or empty time is assumed to give
-        // a past date.
+        // Available once the stored time has passed; an empty saved time reads as the earliest
+        // date.
         if ((m_RewardTime- System.DateTime.Now).TotalMinutes < 0d) {
             return true;
         }
@@ -119,8 +119,6 @@ public class MenuPanel : FSM {
 
 
     public bool CheckCheck() {
-        var item = (m_CheckTime - System.DateTime.Now);
-
         if ((m_CheckTime - System.DateTime.Now).Ticks < 0) {
             return true;
         }

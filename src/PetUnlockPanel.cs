@@ -40,7 +40,7 @@ public class PetUnlockPanel : FSM
                 GameState.SetInt(m_Data[i].name, 1);
                 m_Player.UpdatePet();
                 m_CurData = m_Data[i];
-                StartState("Co_Update", new object[0]);
+                StartState("Co_Update");
             }
         }
     }

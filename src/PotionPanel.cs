@@ -58,7 +58,6 @@ public class PotionPanel : FSM {
                 AdMob.GetInst().ShowRewardAd(() => {
                     GameState.AddInt(m_Data.name, m_AdNum);
                     gameObject.SetActive(false);
-                    return;
                 }, null);
             }
             yield return null;

@@ -55,7 +55,7 @@ public class PreLoader : MonoBehaviour
             // The original position is stored before moving, because it is put back after the
             // warm-up frame.
             m_PanelList.Add(new PanelInfo(m_Panel[i], m_Panel[i].transform.position));
-            m_Panel[i].gameObject.SetActive(true);
+            m_Panel[i].SetActive(true);
             m_Panel[i].transform.position = m_TempPos;
         }
 

@@ -15,7 +15,7 @@ public class PubPanel : FSM {
             if(i == 0) {
                 m_SubPanel[i].SetActive(true);
             } else {
-                m_SubPanel[i].gameObject.SetActive(false);
+                m_SubPanel[i].SetActive(false);
             }            
         }        
         m_Dialog.transform.parent.gameObject.SetActive(false);

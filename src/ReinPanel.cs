@@ -53,7 +53,6 @@ public class ReinPanel : FSM {
                     // m_StoneMult 5 gives 200.
                     GameState.AddInt("Stone", Mathf.RoundToInt(GetStoneCost() * m_StoneMult));     //돌 개수 증가
                     StartState("UpdateRein");
-                    return;
                 }, null);
             }
             yield return null;
@@ -74,7 +73,6 @@ public class ReinPanel : FSM {
         transform.parent.gameObject.SetActive(false);   //UI 없애기
         gameObject.SetActive(false);
         Time.timeScale = 1;
-        yield break;
     }
     //영구 저장 제외 캐릭터 정보 초기화
     private void InitPlayerInfo() {

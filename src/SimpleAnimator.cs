@@ -197,7 +197,7 @@ public class SimpleAnimator : IAnimator
 
         // Lerps over Length, not Length−1, then clamps. For example, with 4 frames, t=0.9 rounds
         // to 4 and shows the last frame, and t=0.3 shows frame 1.
-        int idx = Mathf.Clamp((int)Mathf.RoundToInt(Mathf.Lerp(0f, m_CurrentClip.m_Sprite.Length, m_NormalizeTime)), 0, m_CurrentClip.m_Sprite.Length - 1);
+        int idx = Mathf.Clamp(Mathf.RoundToInt(Mathf.Lerp(0f, m_CurrentClip.m_Sprite.Length, m_NormalizeTime)), 0, m_CurrentClip.m_Sprite.Length - 1);
         m_Sr.sprite = arr[idx];
     }
 

@@ -180,7 +180,6 @@ public class SmithPanel : FSM
         }
         else
         {
-            var distance = newPos - m_GridRt.anchoredPosition;
             var smoothStep = TfUtil.SmoothMoveTo(m_GridRt.anchoredPosition, newPos, m_PanelMoveSpeed, m_PanelMinSpeed, Time.deltaTime);
 
             // A zero step counts as arrival, so the grid snaps exactly onto the target.

@@ -56,7 +56,7 @@ public class ZFactory<T> : MonoBehaviour where T : Object {
     public static T Create(string key) {
         T origin = Get(key);
         if (origin != null) {
-            T obj = Instantiate(origin) as T;
+            T obj = Instantiate(origin);
             // Removes the "(Clone)" suffix so the instance name matches its lookup key.
             obj.name = origin.name;
             return obj;
