@@ -75,7 +75,7 @@ public class AfterImageCreator : FSM
 
             // The cap of 1000 bounds how many copies one frame can spawn after a very large jump
             // in position.
-            for( int iii = 0 ; iii < 1000 ; iii++)
+            for( int i = 0 ; i < 1000 ; i++)
             {
                 if (Look.magnitude > m_Dist)
                 {

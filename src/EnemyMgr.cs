@@ -79,7 +79,7 @@ public class EnemyMgr : MonoBehaviour {
         // advances it.
         while (GetEnemys().Length < m_SpawnEnemyNum) {
             var data = GetCurruntSpawnInfo();
-            var sr = GetFarEnemySr();
+            var farSr = GetFarEnemySr();
 
             GameObject item = null;
             // Boss levels are nonzero multiples of m_BossSpawnLv; m_BossSpawnLv must not be zero.
@@ -95,16 +95,16 @@ public class EnemyMgr : MonoBehaviour {
             enemy.m_HpUp = m_HpUp;
 
 
-            var sr2 = item.GetComponent<SpriteRenderer>();
+            var newSr = item.GetComponent<SpriteRenderer>();
 
             Vector3 position = Vector3.zero;
-            if (sr == null) {
+            if (farSr == null) {
                 position = m_FirstSpawnPos.position;
             } else {
-                position = sr.transform.position;
+                position = farSr.transform.position;
                 // New enemies are placed past the right edge of the current farthest one plus
                 // spacing, so sprites never overlap.
-                position.x = sr.bounds.max.x + sr2.bounds.extents.x + m_EnemySpacing;
+                position.x = farSr.bounds.max.x + newSr.bounds.extents.x + m_EnemySpacing;
             }
             item.GetComponent<Hp>().SetHp(m_CurHp, m_CurHp);
             item.transform.position = position;
@@ -133,20 +133,20 @@ public class EnemyMgr : MonoBehaviour {
     public void ScrollFast() {
         // Speed is proportional to the gap to the stop line, so far enemies close in fast; the
         // clamp keeps the step at least m_EnemyMoveMin per second.
-        var data = m_EnemyStopPos.position.x - GetNearEnemySr().bounds.min.x;
+        var gap = m_EnemyStopPos.position.x - GetNearEnemySr().bounds.min.x;
         // GetNearEnemySr returns null when no enemies exist, so this relies on SpawnEnemy running
         // first in Update.
-        MoveEnemy(Mathf.Clamp(data * m_EnemyMoveSpeed, float.MinValue, -m_EnemyMoveMin) * Time.deltaTime);
+        MoveEnemy(Mathf.Clamp(gap * m_EnemyMoveSpeed, float.MinValue, -m_EnemyMoveMin) * Time.deltaTime);
     }
 
     void MoveEnemy(float moveAmount) {
         if (GetNearEnemySr().bounds.min.x > m_EnemyStopPos.position.x) {
             var arr = GetEnemys();
-            float f1 = Mathf.Abs(m_EnemyStopPos.position.x - GetNearEnemySr().bounds.min.x);
+            float gap = Mathf.Abs(m_EnemyStopPos.position.x - GetNearEnemySr().bounds.min.x);
             // The step is cut to the remaining gap so the front enemy stops exactly on the line
             // instead of overshooting.
-            if (Mathf.Abs(moveAmount) > f1) {
-                moveAmount = -f1;
+            if (Mathf.Abs(moveAmount) > gap) {
+                moveAmount = -gap;
             }
 
             for (int i = 0; i < arr.Length; i++) {
@@ -177,8 +177,7 @@ public class EnemyMgr : MonoBehaviour {
         if (m_NearEnemySr == null) {
             var obj = GetNearEnemy();
             if (obj == null) return null;
-            var item = obj.GetComponent<SpriteRenderer>();
-            m_NearEnemySr = item;
+            m_NearEnemySr = obj.GetComponent<SpriteRenderer>();
         }
         return m_NearEnemySr;
     }
@@ -187,8 +186,7 @@ public class EnemyMgr : MonoBehaviour {
         var obj = GetFarEnemy();
         if (obj == null) return null;
 
-        var item = obj.GetComponent<SpriteRenderer>();
-        return item;
+        return obj.GetComponent<SpriteRenderer>();
     }
 
     public string GetRandEnmey(GameObject[] arr) {
@@ -217,11 +215,11 @@ public class EnemyMgr : MonoBehaviour {
         GameObject enemy = null;
         // compareValue -1 finds the smallest x (front), 1 the largest (rear); the sentinel starts
         // at the opposite extreme.
-        float f1 = compareValue < 0 ? float.MaxValue : float.MinValue;
+        float edgeX = compareValue < 0 ? float.MaxValue : float.MinValue;
         for (int i = 0; i < objs.Length; i++) {
             var vec = objs[i].transform.position;
-            if (vec.x.CompareTo(f1) == compareValue) {
-                f1 = objs[i].transform.position.x;
+            if (vec.x.CompareTo(edgeX) == compareValue) {
+                edgeX = objs[i].transform.position.x;
                 enemy = objs[i];
             }
         }

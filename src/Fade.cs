@@ -95,21 +95,21 @@ public abstract class Fade : MonoBehaviour
 
     public static Fade GetFade(string FadeName)
     {
-        Fade m_Fade;
+        Fade fade;
         //Fade 이 사전에 없으면
-        if(m_FadeDic.TryGetValue(FadeName, out m_Fade) == false)
+        if(m_FadeDic.TryGetValue(FadeName, out fade) == false)
         {
             // Each fade object is created once per name, cached, and kept across scene loads. If
             // creation fails, nothing is cached, so the next call tries again.
             GameObject Go = ZFactory<GameObject>.Create(FadeName);
             if(Go != null)
             {
-                m_Fade = Go.GetComponent<Fade>();
+                fade = Go.GetComponent<Fade>();
                 DontDestroyOnLoad(Go);
-                m_FadeDic.Add(FadeName, m_Fade);
+                m_FadeDic.Add(FadeName, fade);
             }
         }
-        return m_Fade;
+        return fade;
     }
 
     public abstract IEnumerator UpdateFade();

@@ -33,35 +33,34 @@ public class LimitCamPos3D : MonoBehaviour
         Bounds bounds = m_LimitBounds.GetBounds();
 
         Plane ground = new Plane(Vector3.up, 0);
-        Vector3 offset1 = GeometryUtil.RayCastToPlane(CameraUtil.GetFrustrumCornerRay(new Vector2(1, 1), null), ground);
-        Vector3 offset2 = GeometryUtil.RayCastToPlane(CameraUtil.GetFrustrumCornerRay(new Vector2(1, -1), null), ground);
-        Vector3 offset3 = GeometryUtil.RayCastToPlane(CameraUtil.GetFrustrumCornerRay(new Vector2(-1, -1), null), ground);
-        Vector3 offset4 = offset3;
-        Vector3 offset5 = new Vector3(offset2.x, 0, offset1.z);
+        Vector3 topRight = GeometryUtil.RayCastToPlane(CameraUtil.GetFrustrumCornerRay(new Vector2(1, 1), null), ground);
+        Vector3 bottomRight = GeometryUtil.RayCastToPlane(CameraUtil.GetFrustrumCornerRay(new Vector2(1, -1), null), ground);
+        Vector3 footprintMin = GeometryUtil.RayCastToPlane(CameraUtil.GetFrustrumCornerRay(new Vector2(-1, -1), null), ground);
+        Vector3 footprintMax = new Vector3(bottomRight.x, 0, topRight.z);
 
         bool isChanged = false;
         // The min side is checked first. If the footprint is wider than the bounds, only the min
         // edge is kept inside. Example: bounds min.x 0 and footprint min.x -2 moves the camera +2
         // on X.
-        if (offset4.x < bounds.min.x)
+        if (footprintMin.x < bounds.min.x)
         {
-            pos.x += bounds.min.x - offset4.x;
+            pos.x += bounds.min.x - footprintMin.x;
             isChanged = true;
         }
-        else if (offset5.x > bounds.max.x)
+        else if (footprintMax.x > bounds.max.x)
         {
-            pos.x += bounds.max.x - offset5.x;
+            pos.x += bounds.max.x - footprintMax.x;
             isChanged = true;
         }
 
-        if (offset4.z < bounds.min.z)
+        if (footprintMin.z < bounds.min.z)
         {
-            pos.z += bounds.min.z - offset4.z;
+            pos.z += bounds.min.z - footprintMin.z;
             isChanged = true;
         }
-        else if (offset5.z > bounds.max.z)
+        else if (footprintMax.z > bounds.max.z)
         {
-            pos.z += bounds.max.z - offset5.z;
+            pos.z += bounds.max.z - footprintMax.z;
             isChanged = true;
         }
 
