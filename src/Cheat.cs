@@ -26,7 +26,7 @@ public class Cheat : MonoBehaviour
             GameState.AddInt( "APotion", 99);
             GameState.AddInt("BPotion", 99);
             GameState.AddInt("CPotion", 99);
-            // The extra arguments 0 and 999999999 are passed along with the amount.
+            // The totals are clamped to 0..999999999.
             GameState.AddInt("Gold", 999999999, 0, 999999999);
             GameState.AddInt("Dia", 999999999, 0, 999999999);
             GameState.AddInt("Stone", 10000000);

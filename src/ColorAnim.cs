@@ -21,7 +21,7 @@ public class ColorAnim : FSM
 
     public override void OnEnable()
     {
-        // FSM's OnEnable appears to start m_State; an empty state means it waits for Play.
+        // FSM's OnEnable starts m_State after the first Start; an empty state waits for Play.
         if (m_AutoPlay)
         {
             m_Dir = 1;

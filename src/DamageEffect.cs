@@ -40,8 +40,7 @@ public class DamageEffect : FSM
 
     public void OnDamage()
     {
-        // Calling again while a flash is running restarts it, assuming StartState replaces the
-        // running state.
+        // StartState stops a running flash, so calling again restarts it.
         StartState("Co_Update");
     }
 
