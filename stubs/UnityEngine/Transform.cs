@@ -110,7 +110,7 @@ namespace UnityEngine
             list.AddRange(m_GameObject.GetComponents<T>());
             foreach (var c in m_Children) c.Collect(list, includeInactive);
         }
-        public new T GetComponentInParent<T>()
+        public T GetComponentInParent<T>()
         {
             for (Transform t = this; t != null; t = t.m_Parent)
             {
